@@ -1,0 +1,6 @@
+namespace JALMENIA.Common.Animation
+{
+	public enum EaseType {
+		linear
+	}
+}
