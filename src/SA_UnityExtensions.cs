@@ -64,13 +64,13 @@ public static class SA_UnityExtensions  {
 		Texture2D output = new Texture2D(r * 2, r * 2);
 
 		// Walks the flat pixel array row by row, over only the rows of the centred square.
-		for (int i = py0 * tw; i < (th - py0) * tw; i++)  
+		for (int i = py0 * tw; i < (py0 + r * 2) * tw; i++)  
 		{  
 			int y = Mathf.FloorToInt((float)i / (float)tw);  
 			int x = Mathf.FloorToInt((float)i - ((float)y * (float)tw));  
 
 			// Skips columns outside the centred square.
-			if (x < px0 || x > tw - px0) {
+			if (x < px0 || x >= px0 + r * 2) {
 				continue;
 			}
 
@@ -139,12 +139,12 @@ public static class SA_UnityExtensions  {
 		
 		Texture2D output = new Texture2D(r * 2, r * 2);
 		
-		for (int i = py0 * tw; i < (th - py0) * tw; i++)  
+		for (int i = py0 * tw; i < (py0 + r * 2) * tw; i++)  
 		{  
 			int y = Mathf.FloorToInt((float)i / (float)tw);  
 			int x = Mathf.FloorToInt((float)i - ((float)y * (float)tw));  
 			
-			if (x < px0 || x > tw - px0) {
+			if (x < px0 || x >= px0 + r * 2) {
 				continue;
 			}
 
