@@ -7,6 +7,7 @@ namespace JALMENIA.Common.Util {
 	public class IdFactory {
 
 		private const string PP_ID_KEY = "JALMENIA.Common.Util.IdFactory_Key";
+		private static System.Random _random = new System.Random();
 
 
 		/// <summary>
@@ -31,8 +32,7 @@ namespace JALMENIA.Common.Util {
 		public static string RandomString {
 			get {
 				string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-				var random = new System.Random();
-				var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
+				var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[_random.Next(s.Length)]).ToArray());
 				return result;
 			}
 		}
