@@ -66,8 +66,8 @@ public static class SA_UnityExtensions  {
 		// Walks the flat pixel array row by row, over only the rows of the centred square.
 		for (int i = py0 * tw; i < (py0 + r * 2) * tw; i++)  
 		{  
-			int y = Mathf.FloorToInt((float)i / (float)tw);  
-			int x = Mathf.FloorToInt((float)i - ((float)y * (float)tw));  
+			int y = Mathf.FloorToInt((float)i / tw);  
+			int x = Mathf.FloorToInt(i - (float)y * tw);  
 
 			// Skips columns outside the centred square.
 			if (x < px0 || x >= px0 + r * 2) {
@@ -75,7 +75,7 @@ public static class SA_UnityExtensions  {
 			}
 
 			int result = r * r;
-			int d2 = ((int)(x - cx) * (int)(x - cx)) + ((int)(y - cy) * (int)(y - cy));
+			int d2 = (x - cx) * (x - cx) + (y - cy) * (y - cy);
 
 			if (result >= d2) {
 				// The fade works on squared distance: pixels within 100 of r² fade to zero alpha
@@ -85,7 +85,7 @@ public static class SA_UnityExtensions  {
 				
 
 				if (view <= border) {
-					float alpha = (float)view / (float)border;  
+					float alpha = view / border;  
 					aC[i].a = alpha;
 				}
 				
@@ -141,8 +141,8 @@ public static class SA_UnityExtensions  {
 		
 		for (int i = py0 * tw; i < (py0 + r * 2) * tw; i++)  
 		{  
-			int y = Mathf.FloorToInt((float)i / (float)tw);  
-			int x = Mathf.FloorToInt((float)i - ((float)y * (float)tw));  
+			int y = Mathf.FloorToInt((float)i / tw);  
+			int x = Mathf.FloorToInt(i - (float)y * tw);  
 			
 			if (x < px0 || x >= px0 + r * 2) {
 				continue;
