@@ -85,8 +85,7 @@ public static class SA_UnityExtensions  {
 				
 
 				if (view <= border) {
-					float alpha = view / border;  
-					aC[i].a = alpha;
+					aC[i].a = view / border;
 				}
 				
 				output.SetPixel(x - px0, y - py0, aC[i]);

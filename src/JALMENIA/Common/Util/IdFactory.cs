@@ -32,8 +32,7 @@ namespace JALMENIA.Common.Util {
 		public static string RandomString {
 			get {
 				string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-				var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[_random.Next(s.Length)]).ToArray());
-				return result;
+				return new string(Enumerable.Repeat(chars, 8).Select(s => s[_random.Next(s.Length)]).ToArray());
 			}
 		}
 
