@@ -14,9 +14,9 @@ namespace JALMENIA.Common.Util {
 		public static void LoadWebTexture(string url, Action<Texture2D> callback) {
 			// Each call makes its own loader, and the callback is attached before loading starts
 			// so the result is not missed.
-			WWWTextureLoader _loader = WWWTextureLoader.Create();
-			_loader.OnLoad += callback;
-			_loader.LoadTexture(url);
+			WWWTextureLoader loader = WWWTextureLoader.Create();
+			loader.OnLoad += callback;
+			loader.LoadTexture(url);
 
 		}
 
