@@ -1,7 +1,6 @@
 namespace JALMENIA.Common.Models
 {
 
-	using JALMENIA.Common.Models;
 	using System;
 	using UnityEngine;
 
