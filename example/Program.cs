@@ -1,4 +1,4 @@
-// The host's part: calls each job, ticks the player loop and prints the results.
+// The host's part: calls each utility, ticks the player loop and prints the results.
 using System;
 using System.Threading;
 using JALMENIA.Common.Models;
